@@ -364,6 +364,8 @@ namespace SolvaFen
 				pictureBox1.Left = 0;
 				pictureBox1.Top = 0;
 				panel1.Width = pictureBox1.Width / 2;
+				panel1.Top = base.ClientSize.Height - panel1.Height;
+				panel2.Top = panel1.Top;
 				panel2.Left = panel1.Width;
 				panel2.Width = panel1.Width;
 				pic_dl.Left = lblDownload.Left - pic_dl.Width;
@@ -633,7 +635,7 @@ namespace SolvaFen
 		/// Scales a byte count by powers of 1024 in auto mode only; for example, 1536 gives 1.5
 		/// "KB". Any other unit returns two nulls.
 		/// </summary>
-		private object[] convertInSign(double value, string unit)
+		public object[] convertInSign(double value, string unit)
 		{
 			object[] array = new object[2];
 			try

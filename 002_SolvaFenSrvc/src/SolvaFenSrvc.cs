@@ -98,7 +98,13 @@ namespace SolvaFenSrvc
             
             if (System.Environment.OSVersion.Version.Major > 5)
             {
-              this.AuthorizeProgram2("SolvaFen", applicationPath);                          
+                try
+                {
+                    this.AuthorizeProgram2("SolvaFen", applicationPath);
+                }
+                catch (Exception)
+                {
+                }
             }            
 
             startSniff();
@@ -595,7 +601,7 @@ namespace SolvaFenSrvc
 
         private void InitializeNetworkInterface()
         {
-            const string TestDomain = "199.59.149.230";
+            string TestDomain = readEntry("testdomain") != "" ? readEntry("testdomain") : "199.59.149.230";
             // Setup socket so we can find out the current IP
             UdpClient _us = new UdpClient(TestDomain, 1);
 
