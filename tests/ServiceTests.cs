@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Diagnostics;
+using System.IO;
 using System.Net;
 using Xunit;
 using static SolvaFen.Tests.TestEnv;
@@ -122,7 +125,7 @@ namespace SolvaFen.Tests
         }
 
         [Fact]
-        public void SuspendStopsTheTimerAndResumeRestartsIt()
+        public void SuspendPausesTheTimerAndStopIsWrittenToTheRegistry()
         {
             Service service = NewService();
             System.Timers.Timer timer = Get<System.Timers.Timer>(service, "aTimer");
@@ -132,6 +135,28 @@ namespace SolvaFen.Tests
             Call(service, "OnPowerModeChanged", null, new Microsoft.Win32.PowerModeChangedEventArgs(Microsoft.Win32.PowerModes.Resume));
             Assert.True(timer.Enabled);
             timer.Enabled = false;
+            Call(service, "OnStop");
+            Assert.Equal("stoped", service.readRegistry("tmp"));
+        }
+
+        [Fact]
+        public void TheInstallerEndsARunningClientBeforeInstalling()
+        {
+            string client = Path.Combine(Path.GetTempPath(), "SolvaFen");
+            File.Copy("/bin/sleep", client, true);
+            Process running = Process.Start(client, "60");
+            try
+            {
+                Call(new SolvaFenSrvc.ProjectInstaller(), "OnBeforeInstall", new Hashtable());
+                Assert.True(running.WaitForExit(5000));
+            }
+            finally
+            {
+                if (!running.HasExited)
+                {
+                    running.Kill();
+                }
+            }
         }
     }
 }

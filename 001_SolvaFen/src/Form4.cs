@@ -352,8 +352,8 @@ namespace SolvaFen
 		}
 
 		/// <summary>
-		/// Splits the bottom strip into two equal halves for the download and upload labels. Each
-		/// arrow icon is hidden when it would sit left of its area.
+		/// Splits the bottom strip into two equal halves for the download and upload labels and
+		/// keeps it at the bottom edge. Each arrow icon is hidden when it would sit left of its area.
 		/// </summary>
 		private void adjustItems()
 		{
