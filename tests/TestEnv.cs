@@ -31,6 +31,7 @@ namespace SolvaFen.Tests
             AppDomain.CurrentDomain.ProcessExit += (sender, e) => stubs.ForEach(stub => stub.Kill());
         }
 
+        /// <summary>Makes sure the static constructor has run: data folder, stand-in and proxy.</summary>
         public static void Init()
         {
         }
