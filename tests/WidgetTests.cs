@@ -152,10 +152,13 @@ namespace SolvaFen.Tests
         }
 
         [Fact]
-        public void ANewerVersionOnTheServerShowsTheMenuItem()
+        public void ANewerVersionOnTheServerShowsTheMenuItemAndABelowMinimumOneClosesTheWidget()
         {
             using (Form4 form = NewWidget(Conf("Auto", "Line Graph Double"), Dump))
             {
+                // Shown, as at start, so that the check has the widget's window to hand its changes to.
+                form.Show();
+                Get<System.Threading.Thread>(form, "th2").Join();
                 Stub newer = StartStub("1.3.0.0", "1.0.0.0", Secret);
                 WebProxy proxy = (WebProxy)WebRequest.DefaultWebProxy;
                 WebRequest.DefaultWebProxy = newer.Proxy;
@@ -168,7 +171,7 @@ namespace SolvaFen.Tests
                     DateTime end = DateTime.Now.AddSeconds(20);
                     while (!item.Available && DateTime.Now < end)
                     {
-                        System.Threading.Thread.Sleep(50);
+                        Application.DoEvents();
                     }
                     Assert.True(item.Available);
                     Assert.Equal("1.3.0.0", form.newClientVersionStr);
@@ -176,6 +179,31 @@ namespace SolvaFen.Tests
                 finally
                 {
                     WebRequest.DefaultWebProxy = proxy;
+                }
+            }
+            // The check runs on its own thread: the widget must be closed on the widget's.
+            using (Form4 form = NewWidget(Conf("Auto", "Line Graph Double"), Dump))
+            {
+                form.Show();
+                Get<System.Threading.Thread>(form, "th2").Join();
+                WebProxy proxy = (WebProxy)WebRequest.DefaultWebProxy;
+                WebRequest.DefaultWebProxy = StartStub("1.3.0.0", "1.3.0.0", Secret).Proxy;
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    form.currentClientVersionStr = "1.2.0.0";
+                    new System.Threading.Thread(() => Call(form, "postData2")) { IsBackground = true }.Start();
+                    DateTime end = DateTime.Now.AddSeconds(20);
+                    while (!form.IsDisposed && DateTime.Now < end)
+                    {
+                        Application.DoEvents();
+                    }
+                    Assert.True(form.IsDisposed);
+                }
+                finally
+                {
+                    WebRequest.DefaultWebProxy = proxy;
+                    Control.CheckForIllegalCrossThreadCalls = false;
                 }
             }
         }

@@ -441,7 +441,7 @@ namespace SolvaFen
 				{
 					array[0] = "1";
 					array[1] = "1";
-					myIP = "0.0.0.0";
+					array[4] = "0.0.0.0";
 				}
 			}
 			else
@@ -553,6 +553,7 @@ namespace SolvaFen
 		private void drawGraphNew()
 		{
 			pictureBox1.BackColor = Color.Black;
+			pictureBox1.Image?.Dispose();
 			pictureBox1.Image = new Bitmap(pictureBox1.Width, pictureBox1.Height);
 			G = Graphics.FromImage(pictureBox1.Image);
 			double num = (double)convertInSign(totalBytesReceived, "Auto")[0];
@@ -598,9 +599,10 @@ namespace SolvaFen
 			catch
 			{
 			}
+			pbSystemTray.Image?.Dispose();
 			pbSystemTray.Image = new Bitmap(pbSystemTray.Width, pbSystemTray.Height);
 			G2 = Graphics.FromImage(pbSystemTray.Image);
-			G2.FillRectangle(new SolidBrush(Color.Black), 0, 0, 16, 16);
+			G2.FillRectangle(Brushes.Black, 0, 0, 16, 16);
 			drawGridsForSystemTray(G2);
 			if (iconStyle == "Line Graph Double")
 			{
@@ -1043,6 +1045,8 @@ namespace SolvaFen
 				try
 				{
 					checkAndRunService();
+					serviceStarting = false;
+					serviceCheckTime = 0;
 				}
 				catch
 				{
@@ -1205,13 +1209,15 @@ namespace SolvaFen
 			WebRequest webRequest = WebRequest.Create(url);
 			webRequest.Timeout = 20000;
 			webRequest.Credentials = CredentialCache.DefaultCredentials;
-			WebResponse response = webRequest.GetResponse();
-			Stream responseStream = response.GetResponseStream();
-			StreamReader streamReader = new StreamReader(responseStream);
-			string result = streamReader.ReadToEnd();
-			streamReader.Close();
-			response.Close();
-			return result;
+			using (WebResponse response = webRequest.GetResponse())
+			{
+				Stream responseStream = response.GetResponseStream();
+				StreamReader streamReader = new StreamReader(responseStream);
+				string result = streamReader.ReadToEnd();
+				streamReader.Close();
+				response.Close();
+				return result;
+			}
 		}
 
 		/// <summary>
@@ -1231,12 +1237,18 @@ namespace SolvaFen
 					// "1.9".
 					if (version.CompareTo(new Version(currentClientVersionStr)) > 0)
 					{
-						checkForUpdatesToolStripMenuItem.Visible = true;
+						Invoke((MethodInvoker)delegate
+						{
+							checkForUpdatesToolStripMenuItem.Visible = true;
+						});
 					}
 					if (array[2] == "cl")
 					{
-						forceClose = true;
-						Close();
+						Invoke((MethodInvoker)delegate
+						{
+							forceClose = true;
+							Close();
+						});
 						MessageBox.Show("This is strongly recommended to upgrade your SolvaFen Client software.", "Update Required", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						Process.Start("http://www.netmeter.example");
 					}
