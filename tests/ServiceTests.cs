@@ -3,6 +3,9 @@ using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 using static SolvaFen.Tests.TestEnv;
 using Service = SolvaFenSrvc.SolvaFenSrvc;
@@ -48,7 +51,7 @@ namespace SolvaFen.Tests
             Call(service, "ParseData", Packet("198.51.100.7", MyIP), 40);
             Assert.Equal(60.0, Get<double>(service, "thisSent"));
             Assert.Equal(80.0, Get<double>(service, "thisRecv"));
-            foreach (string peer in new[] { "10.1.2.3", "172.16.0.5", "192.168.1.1", "127.0.0.1" })
+            foreach (string peer in new[] { "10.1.2.3", "172.16.0.5", "172.31.0.5", "192.168.1.1", "127.0.0.1" })
             {
                 Call(service, "ParseData", Packet(MyIP, peer), 60);
                 Call(service, "ParseData", Packet(peer, MyIP), 60);
@@ -121,6 +124,58 @@ namespace SolvaFen.Tests
             finally
             {
                 WebRequest.DefaultWebProxy = proxy;
+            }
+
+            // An empty answer, like a refusal, leaves the upload free to try again a minute later.
+            TcpListener empty = new TcpListener(IPAddress.Loopback, 0);
+            empty.Start();
+            Task answer = Task.Run(() =>
+            {
+                using (TcpClient client = empty.AcceptTcpClient())
+                {
+                    client.GetStream().Read(new byte[4096], 0, 4096);
+                    byte[] reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                    client.GetStream().Write(reply, 0, reply.Length);
+                }
+            });
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)empty.LocalEndpoint).Port);
+            try
+            {
+                WriteOrDelete("tbconf.txt", "cid:c42\r\ntestdomain:127.0.0.1\r\n");
+                Set(service, "postSeconds", 59);
+                Call(service, "OnTimer_Tick", null, null);
+                Get<Thread>(service, "th").Join();
+                Assert.True(answer.Wait(5000));
+                Assert.Equal(0, service.postStatus);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+                empty.Stop();
+            }
+        }
+
+        [Fact]
+        public void TheOldSocketsLastReceiveDoesNotStopARestartedCapture()
+        {
+            Service service = NewService();
+            Socket old = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            old.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+            Set(service, "mainSocket", old);
+            ManualResetEvent received = new ManualResetEvent(false);
+            // As startSniff begins it, on the socket that the capture opened.
+            old.BeginReceive(Get<byte[]>(service, "byteData"), 0, 8192, SocketFlags.None, result =>
+            {
+                Call(service, "OnReceive", result);
+                received.Set();
+            }, old);
+            using (Socket restarted = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+            {
+                Set(service, "mainSocket", restarted);
+                Set(service, "bContinueCapturing", true);
+                old.Close();
+                Assert.True(received.WaitOne(5000));
+                Assert.True(Get<bool>(service, "bContinueCapturing"));
             }
         }
 

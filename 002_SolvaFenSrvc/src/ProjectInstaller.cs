@@ -33,8 +33,10 @@ namespace SolvaFenSrvc
             try
             {
                 base.OnCommitted(savedState);
-                System.ServiceProcess.ServiceController sc = new System.ServiceProcess.ServiceController(this.serviceInstaller1.ServiceName);
-                sc.Start();
+                using (System.ServiceProcess.ServiceController sc = new System.ServiceProcess.ServiceController(this.serviceInstaller1.ServiceName))
+                {
+                    sc.Start();
+                }
             }
             catch
             {

@@ -200,19 +200,21 @@ namespace SolvaFenSrvc
 
             foreach (string ip in ipaddres)
             {
-                System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
-                string[] splitted = ip.Split('.');
-
-                if (!IsInternetTraffic(ip))
+                using (System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping())
                 {
-                    string tmp_ip = splitted[0] + "." + splitted[1] + "." + splitted[2] + ".1";
-                    System.Net.NetworkInformation.PingReply reply = ping.Send(tmp_ip);
-                    ping.Dispose();
-                    if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
+                    string[] splitted = ip.Split('.');
+
+                    if (!IsInternetTraffic(ip))
                     {
-                        if (tmp_ip != ip)
+                        string tmp_ip = splitted[0] + "." + splitted[1] + "." + splitted[2] + ".1";
+                        System.Net.NetworkInformation.PingReply reply = ping.Send(tmp_ip);
+                        ping.Dispose();
+                        if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
                         {
-                            return ip;
+                            if (tmp_ip != ip)
+                            {
+                                return ip;
+                            }
                         }
                     }
                 }
@@ -258,7 +260,7 @@ namespace SolvaFenSrvc
                 
                 //Start receiving the packets asynchronously
                 mainSocket.BeginReceive(byteData, 0, byteData.Length, SocketFlags.None,
-                    new AsyncCallback(OnReceive), null);
+                    new AsyncCallback(OnReceive), mainSocket);
             }
             catch (Exception)
             {
@@ -269,9 +271,11 @@ namespace SolvaFenSrvc
 
         private void OnReceive(IAsyncResult ar)
         {
+            //The socket that this receive was begun on: a restart may have replaced mainSocket since
+            Socket socket = (Socket)ar.AsyncState;
             try
             {
-                int nReceived = mainSocket.EndReceive(ar);
+                int nReceived = socket.EndReceive(ar);
 
                 //Analyze the bytes received...
                 ParseData(byteData, nReceived);
@@ -282,13 +286,14 @@ namespace SolvaFenSrvc
 
                     //Another call to BeginReceive so that we continue to receive the incoming
                     //packets
-                    mainSocket.BeginReceive(byteData, 0, byteData.Length, SocketFlags.None,
-                        new AsyncCallback(OnReceive), null);
+                    socket.BeginReceive(byteData, 0, byteData.Length, SocketFlags.None,
+                        new AsyncCallback(OnReceive), socket);
                 }
             }
             catch (Exception)
             {
-                bContinueCapturing = false;
+                if (socket == mainSocket)
+                    bContinueCapturing = false;
             }
         }
 
@@ -314,7 +319,7 @@ namespace SolvaFenSrvc
 
         private bool IsInternetTraffic(string ip)
         {
-            if (ip.StartsWith("10.") || ip.StartsWith("172.16.") || ip.StartsWith("127.") || ip.StartsWith("192.168.")) return false;
+            if (ip.StartsWith("10.") || Regex.IsMatch(ip, @"^172\.(1[6-9]|2[0-9]|3[01])\.") || ip.StartsWith("127.") || ip.StartsWith("192.168.")) return false;
             
             return true;
         }
@@ -379,14 +384,16 @@ namespace SolvaFenSrvc
             System.Net.WebRequest request = System.Net.WebRequest.Create(url);
             request.Timeout = 20000;
             request.Credentials = System.Net.CredentialCache.DefaultCredentials;
-            System.Net.WebResponse response = request.GetResponse();
-            Stream dataStream = response.GetResponseStream();
-            StreamReader reader = new StreamReader(dataStream);
-            string responseFromServer = reader.ReadToEnd();
-            reader.Close();
-            response.Close();
+            using (System.Net.WebResponse response = request.GetResponse())
+            {
+                Stream dataStream = response.GetResponseStream();
+                StreamReader reader = new StreamReader(dataStream);
+                string responseFromServer = reader.ReadToEnd();
+                reader.Close();
+                response.Close();
 
-            return responseFromServer;
+                return responseFromServer;
+            }
         }
 
         private void saveTextFile(String file, String data)
@@ -482,6 +489,7 @@ namespace SolvaFenSrvc
                 FileStream fs = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\SolvaFen\\dump.txt", FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.Read);
                 Byte[] info = System.Text.Encoding.ASCII.GetBytes(dump);
                 fs.Write(info, 0, info.Length);
+                fs.SetLength(info.Length);
                 fs.Close();
             } catch {
 
@@ -548,13 +556,13 @@ namespace SolvaFenSrvc
                         this.postedReceivedBytes += postDataRecv;
                         this.postedSentBytes += postDataSent;
                     }
-                    else if (result3.Length > 0)
+                    else
                     {
                         this.postStatus = 0;
                         this.postSeconds = (this.postDelay * 60) - 60;
                     }
                 }
-                else if (result.Length > 0)
+                else
                 {
                     this.postStatus = 0;
                     this.postSeconds = (this.postDelay * 60) - 60;
@@ -606,6 +614,7 @@ namespace SolvaFenSrvc
             UdpClient _us = new UdpClient(TestDomain, 1);
 
             IPAddress _current_IP = ((IPEndPoint)_us.Client.LocalEndPoint).Address;
+            _us.Close();
             // Get all network interface
             this.nicArr = NetworkInterface.GetAllNetworkInterfaces();
             // Search for the right one
@@ -673,7 +682,7 @@ namespace SolvaFenSrvc
                 data += pair.Key.ToString() + ":" + pair.Value.ToString() + "\r\n";
             }
 
-            File.WriteAllText(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\conf.txt", data);
+            File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\SolvaFen\\tbconf.txt", data);
         }
 
         public string readEntry(string key)
@@ -695,6 +704,7 @@ namespace SolvaFenSrvc
             try
             {
                 registryKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\SolvaFen");
+                registryKey.Close();
                 registryKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\SolvaFen", true);
                 registryKey.SetValue(key, value);
                 registryKey.Close();
