@@ -275,13 +275,13 @@ namespace SolvaFen
 			{
 				return;
 			}
-			string[] array = Regex.Split(text, "\r\n");
-			foreach (string text2 in array)
+			string[] lines = Regex.Split(text, "\r\n");
+			foreach (string line in lines)
 			{
-				string[] array2 = Regex.Split(text2, ":");
-				if (!(array2[0].Trim() == ""))
+				string[] pair = Regex.Split(line, ":");
+				if (pair[0].Trim() != "")
 				{
-					hashTable[array2[0].Trim()] = array2[1].Trim();
+					hashTable[pair[0].Trim()] = pair[1].Trim();
 				}
 			}
 		}
@@ -291,14 +291,13 @@ namespace SolvaFen
 		/// </summary>
 		public string readEntry(string key)
 		{
-			string result = "";
 			try
 			{
 				return hashTable[key].ToString();
 			}
 			catch (Exception)
 			{
-				return result;
+				return "";
 			}
 		}
 
@@ -314,8 +313,7 @@ namespace SolvaFen
 				hashTable[key] = value;
 				foreach (DictionaryEntry item in hashTable)
 				{
-					string text2 = text;
-					text = text2 + item.Key.ToString() + ":" + item.Value.ToString() + "\r\n";
+					text += item.Key.ToString() + ":" + item.Value.ToString() + "\r\n";
 				}
 				try
 				{
@@ -400,37 +398,37 @@ namespace SolvaFen
 		private void loadValues()
 		{
 			string text = "";
-			string[] array = new string[5];
+			string[] values = new string[5];
 			try
 			{
 				text = File.ReadAllText(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\SolvaFen\\dump.txt");
-				array = Regex.Split(text, ",");
-				if (Convert.ToInt32(array[0]) < 1)
+				values = Regex.Split(text, ",");
+				if (Convert.ToInt32(values[0]) < 1)
 				{
-					array[0] = "1";
+					values[0] = "1";
 				}
-				if (Convert.ToInt32(array[1]) < 1)
+				if (Convert.ToInt32(values[1]) < 1)
 				{
-					array[1] = "1";
+					values[1] = "1";
 				}
-				if (Convert.ToInt32(array[1]) > maxDownloadValue)
+				if (Convert.ToInt32(values[1]) > maxDownloadValue)
 				{
-					maxDownloadValue = Convert.ToInt32(array[1]);
+					maxDownloadValue = Convert.ToInt32(values[1]);
 					maxDownloadValueSign = convertInSign2(maxDownloadValue, reg_unit)[1].ToString();
 				}
-				if (Convert.ToInt32(array[0]) > maxUploadValue)
+				if (Convert.ToInt32(values[0]) > maxUploadValue)
 				{
-					maxUploadValue = Convert.ToInt32(array[0]);
+					maxUploadValue = Convert.ToInt32(values[0]);
 					maxUploadValueSign = convertInSign2(maxUploadValue, reg_unit)[1].ToString();
 				}
 			}
 			catch (Exception)
 			{
-				array[0] = "1";
-				array[1] = "1";
-				array[2] = "0";
-				array[3] = "0";
-				array[4] = "0.0.0.0";
+				values[0] = "1";
+				values[1] = "1";
+				values[2] = "0";
+				values[3] = "0";
+				values[4] = "0.0.0.0";
 				myIP = "0.0.0.0";
 			}
 			// When the file text has not changed for more than 5 ticks, the service is treated as
@@ -439,9 +437,9 @@ namespace SolvaFen
 			{
 				if (allTimeSeconds > 5)
 				{
-					array[0] = "1";
-					array[1] = "1";
-					array[4] = "0.0.0.0";
+					values[0] = "1";
+					values[1] = "1";
+					values[4] = "0.0.0.0";
 				}
 			}
 			else
@@ -449,12 +447,12 @@ namespace SolvaFen
 				allTimeSeconds = 0;
 			}
 			lastReturnString = text;
-			myIP = array[4];
-			currentUploadSpeed = Convert.ToDouble(array[0]);
-			currentDownloadSpeed = Convert.ToDouble(array[1]);
-			totalBytesReceived = Convert.ToDouble(array[3]);
-			totalBytesSent = Convert.ToDouble(array[2]);
-			latestValuesArr = array;
+			myIP = values[4];
+			currentUploadSpeed = Convert.ToDouble(values[0]);
+			currentDownloadSpeed = Convert.ToDouble(values[1]);
+			totalBytesReceived = Convert.ToDouble(values[3]);
+			totalBytesSent = Convert.ToDouble(values[2]);
+			latestValuesArr = values;
 		}
 
 		/// <summary>
@@ -462,12 +460,12 @@ namespace SolvaFen
 		/// </summary>
 		public static string md5(string input)
 		{
-			MD5 mD = MD5.Create();
-			byte[] array = mD.ComputeHash(Encoding.UTF8.GetBytes(input));
+			MD5 md5Hasher = MD5.Create();
+			byte[] data = md5Hasher.ComputeHash(Encoding.UTF8.GetBytes(input));
 			StringBuilder stringBuilder = new StringBuilder();
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < data.Length; i++)
 			{
-				stringBuilder.Append(array[i].ToString("x2"));
+				stringBuilder.Append(data[i].ToString("x2"));
 			}
 			return stringBuilder.ToString();
 		}
@@ -505,11 +503,11 @@ namespace SolvaFen
 		/// </summary>
 		private void fillArray()
 		{
-			// Starting at 1998 keeps num + 1 within the 2000-entry arrays.
-			for (int num = 1998; num >= 0; num--)
+			// Starting at 1998 keeps i + 1 within the 2000-entry arrays.
+			for (int i = 1998; i >= 0; i--)
 			{
-				downloadSpeedArr[num + 1] = downloadSpeedArr[num];
-				uploadSpeedArr[num + 1] = uploadSpeedArr[num];
+				downloadSpeedArr[i + 1] = downloadSpeedArr[i];
+				uploadSpeedArr[i + 1] = uploadSpeedArr[i];
 			}
 			downloadSpeedArr[0] = Convert.ToInt32(latestValuesArr[1]);
 			uploadSpeedArr[0] = Convert.ToInt32(latestValuesArr[0]);
