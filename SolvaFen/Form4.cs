@@ -554,19 +554,19 @@ namespace SolvaFen
 			pictureBox1.Image?.Dispose();
 			pictureBox1.Image = new Bitmap(pictureBox1.Width, pictureBox1.Height);
 			G = Graphics.FromImage(pictureBox1.Image);
-			double num = (double)convertInSign(totalBytesReceived, "Auto")[0];
-			double num2 = (double)convertInSign(totalBytesSent, "Auto")[0];
-			double num3 = (double)convertInSign(totalBytesReceived + totalBytesSent, "Auto")[0];
-			double num4 = (double)convertInSign2(maxDownloadValue, reg_unit)[0];
-			double num5 = (double)convertInSign2(maxUploadValue, reg_unit)[0];
-			double num6 = (double)convertInSign2(currentDownloadSpeed, reg_unit)[0];
-			double num7 = (double)convertInSign2(currentUploadSpeed, reg_unit)[0];
-			string arg = convertInSign(totalBytesReceived, "Auto")[1].ToString();
-			string arg2 = convertInSign(totalBytesSent, "Auto")[1].ToString();
-			string arg3 = convertInSign(totalBytesReceived + totalBytesSent, "Auto")[1].ToString();
-			lblDownload.Text = string.Concat("DL: ", $"{num6:f1}", " ", convertInSign2(currentDownloadSpeed, reg_unit)[1]);
-			lblUpload.Text = string.Concat("UL: ", $"{num7:f1}", " ", convertInSign2(currentUploadSpeed, reg_unit)[1]);
-			string text = "Max DL Speed............ " + $"{num4:f2}" + " " + maxDownloadValueSign + "\r\nMax UP Speed............ " + $"{num5:f2}" + " " + maxUploadValueSign + "\r\n\r\nDownloaded Bytes.... " + string.Format("{0:N2}", num) + " " + arg + "\r\nUploaded Bytes.......... " + string.Format("{0:N2}", num2) + " " + arg2 + "\r\nTotal Bandwidth......... " + string.Format("{0:N2}", num3) + " " + arg3;
+			double downloaded = (double)convertInSign(totalBytesReceived, "Auto")[0];
+			double uploaded = (double)convertInSign(totalBytesSent, "Auto")[0];
+			double total = (double)convertInSign(totalBytesReceived + totalBytesSent, "Auto")[0];
+			double maxDownload = (double)convertInSign2(maxDownloadValue, reg_unit)[0];
+			double maxUpload = (double)convertInSign2(maxUploadValue, reg_unit)[0];
+			double downloadSpeed = (double)convertInSign2(currentDownloadSpeed, reg_unit)[0];
+			double uploadSpeed = (double)convertInSign2(currentUploadSpeed, reg_unit)[0];
+			string downloadedSign = convertInSign(totalBytesReceived, "Auto")[1].ToString();
+			string uploadedSign = convertInSign(totalBytesSent, "Auto")[1].ToString();
+			string totalSign = convertInSign(totalBytesReceived + totalBytesSent, "Auto")[1].ToString();
+			lblDownload.Text = string.Concat("DL: ", $"{downloadSpeed:f1}", " ", convertInSign2(currentDownloadSpeed, reg_unit)[1]);
+			lblUpload.Text = string.Concat("UL: ", $"{uploadSpeed:f1}", " ", convertInSign2(currentUploadSpeed, reg_unit)[1]);
+			string text = "Max DL Speed............ " + $"{maxDownload:f2}" + " " + maxDownloadValueSign + "\r\nMax UP Speed............ " + $"{maxUpload:f2}" + " " + maxUploadValueSign + "\r\n\r\nDownloaded Bytes.... " + string.Format("{0:N2}", downloaded) + " " + downloadedSign + "\r\nUploaded Bytes.......... " + string.Format("{0:N2}", uploaded) + " " + uploadedSign + "\r\nTotal Bandwidth......... " + string.Format("{0:N2}", total) + " " + totalSign;
 			toolTip1.SetToolTip(pictureBox1, text);
 			// While set, the balloon is shown again on each redraw, which happens each second,
 			// until a balloon click or another mouse press clears it.
@@ -579,19 +579,19 @@ namespace SolvaFen
 				drawGrids(G);
 				if (graphStyle == "Line Graph Double")
 				{
-					graphStyle1(G);
+					drawLineGraphDouble(G);
 				}
 				if (graphStyle == "Line Graph Single")
 				{
-					graphStyle2(G);
+					drawLineGraphSingle(G);
 				}
 				if (graphStyle == "Flip Graph")
 				{
-					graphStyle3(G);
+					drawFlipGraph(G);
 				}
 				if (graphStyle == "Vertical Lines")
 				{
-					graphStyle4(G);
+					drawVerticalLines(G);
 				}
 			}
 			catch
@@ -604,19 +604,19 @@ namespace SolvaFen
 			drawGridsForSystemTray(G2);
 			if (iconStyle == "Line Graph Double")
 			{
-				graphStyle1ForSystemTray(G2);
+				drawLineGraphDoubleForSystemTray(G2);
 			}
 			if (iconStyle == "Line Graph Single")
 			{
-				graphStyle2ForSystemTray(G2);
+				drawLineGraphSingleForSystemTray(G2);
 			}
 			if (iconStyle == "Flip Graph")
 			{
-				graphStyle3ForSystemTray(G2);
+				drawFlipGraphForSystemTray(G2);
 			}
 			if (iconStyle == "Vertical Lines")
 			{
-				graphStyle4ForSystemTray(G2);
+				drawVerticalLinesForSystemTray(G2);
 			}
 			theBitmap = new Bitmap(pbSystemTray.Image, new Size(16, 16));
 			// GetHicon creates an unmanaged icon handle that Icon.Dispose does not free, so
@@ -721,14 +721,14 @@ namespace SolvaFen
 		/// Double line graph. Download is plotted above a mid line and upload below it, each scaled
 		/// to its own peak.
 		/// </summary>
-		private void graphStyle1(Graphics G)
+		private void drawLineGraphDouble(Graphics G)
 		{
 			getMaxValues();
 			// The subtraction is done in integers, so a height of 77 gives (77 - 19) / 2 = 29 as
 			// the mid line. The 19 pixels left at the bottom are not used for plotting.
-			float num = (pictureBox1.Height - 19) / 2;
-			float num2 = num / (float)maxDownloadValue;
-			float num3 = num / (float)maxUploadValue;
+			float midLine = (pictureBox1.Height - 19) / 2;
+			float downloadScale = midLine / maxDownloadValue;
+			float uploadScale = midLine / maxUploadValue;
 			// i stops below 1999 so that i + 1 still indexes the 2000-entry arrays. The loop ends
 			// once i passes both the width and the height.
 			for (int i = 0; i < 1999; i++)
@@ -739,23 +739,23 @@ namespace SolvaFen
 				}
 				try
 				{
-					G.DrawLine(penMid, 0f, num, pictureBox1.Width, num);
+					G.DrawLine(penMid, 0f, midLine, pictureBox1.Width, midLine);
 				}
 				catch
 				{
 				}
 				try
 				{
-					// A sample equal to the peak reaches one pixel above the top edge: num - 1 -
-					// max * (num / max).
-					G.DrawLine(pen1, pictureBox1.Width - i, num - 1f + (float)(-downloadSpeedArr[i]) * num2, pictureBox1.Width - (i + 1), num - 1f + (float)(-downloadSpeedArr[i + 1]) * num2);
+					// A sample equal to the peak reaches one pixel above the top edge: midLine - 1 -
+					// max * (midLine / max).
+					G.DrawLine(pen1, pictureBox1.Width - i, midLine - 1f - downloadSpeedArr[i] * downloadScale, pictureBox1.Width - (i + 1), midLine - 1f - downloadSpeedArr[i + 1] * downloadScale);
 				}
 				catch
 				{
 				}
 				try
 				{
-					G.DrawLine(pen2, pictureBox1.Width - i, num * 2f + (float)(-uploadSpeedArr[i]) * num3, pictureBox1.Width - (i + 1), num * 2f + (float)(-uploadSpeedArr[i + 1]) * num3);
+					G.DrawLine(pen2, pictureBox1.Width - i, midLine * 2f - uploadSpeedArr[i] * uploadScale, pictureBox1.Width - (i + 1), midLine * 2f - uploadSpeedArr[i + 1] * uploadScale);
 				}
 				catch
 				{
@@ -763,12 +763,12 @@ namespace SolvaFen
 			}
 		}
 
-		private void graphStyle2(Graphics G)
+		private void drawLineGraphSingle(Graphics G)
 		{
 			getMaxValues();
-			float num = (float)(pictureBox1.Height - 19) / 1f;
-			float num2 = num / (float)maxDownloadValue;
-			float num3 = num / (float)maxUploadValue;
+			float baseLine = pictureBox1.Height - 19;
+			float downloadScale = baseLine / maxDownloadValue;
+			float uploadScale = baseLine / maxUploadValue;
 			for (int i = 0; i < 1999; i++)
 			{
 				if (i > pictureBox1.Width && i > pictureBox1.Height)
@@ -777,8 +777,8 @@ namespace SolvaFen
 				}
 				try
 				{
-					G.DrawLine(pen2, pictureBox1.Width - i, num + (float)(-uploadSpeedArr[i]) * num3, pictureBox1.Width - (i + 1), num + (float)(-uploadSpeedArr[i + 1]) * num3);
-					G.DrawLine(pen1, pictureBox1.Width - i, num + (float)(-downloadSpeedArr[i]) * num2, pictureBox1.Width - (i + 1), num + (float)(-downloadSpeedArr[i + 1]) * num2);
+					G.DrawLine(pen2, pictureBox1.Width - i, baseLine - uploadSpeedArr[i] * uploadScale, pictureBox1.Width - (i + 1), baseLine - uploadSpeedArr[i + 1] * uploadScale);
+					G.DrawLine(pen1, pictureBox1.Width - i, baseLine - downloadSpeedArr[i] * downloadScale, pictureBox1.Width - (i + 1), baseLine - downloadSpeedArr[i + 1] * downloadScale);
 				}
 				catch (Exception)
 				{
@@ -789,12 +789,12 @@ namespace SolvaFen
 		/// <summary>
 		/// Flip graph. Download rises above the mid line and upload hangs mirrored below it.
 		/// </summary>
-		private void graphStyle3(Graphics G)
+		private void drawFlipGraph(Graphics G)
 		{
 			getMaxValues();
-			float num = (pictureBox1.Height - 19) / 2;
-			float num2 = num / (float)maxDownloadValue;
-			float num3 = num / (float)maxUploadValue;
+			float midLine = (pictureBox1.Height - 19) / 2;
+			float downloadScale = midLine / maxDownloadValue;
+			float uploadScale = midLine / maxUploadValue;
 			for (int i = 0; i < 1999; i++)
 			{
 				if (i > pictureBox1.Width && i > pictureBox1.Height)
@@ -803,14 +803,14 @@ namespace SolvaFen
 				}
 				try
 				{
-					G.DrawLine(pen1, pictureBox1.Width - i, num + (float)(-downloadSpeedArr[i]) * num2, pictureBox1.Width - (i + 1), num + (float)(-downloadSpeedArr[i + 1]) * num2);
+					G.DrawLine(pen1, pictureBox1.Width - i, midLine - downloadSpeedArr[i] * downloadScale, pictureBox1.Width - (i + 1), midLine - downloadSpeedArr[i + 1] * downloadScale);
 				}
 				catch
 				{
 				}
 				try
 				{
-					G.DrawLine(pen2, pictureBox1.Width - i, num + 1f + (float)uploadSpeedArr[i] * num3, pictureBox1.Width - (i + 1), num + 1f + (float)uploadSpeedArr[i + 1] * num3);
+					G.DrawLine(pen2, pictureBox1.Width - i, midLine + 1f + uploadSpeedArr[i] * uploadScale, pictureBox1.Width - (i + 1), midLine + 1f + uploadSpeedArr[i + 1] * uploadScale);
 				}
 				catch
 				{
@@ -822,11 +822,11 @@ namespace SolvaFen
 		/// Stacked bars. Upload is drawn from the baseline and download on top of it. Both are
 		/// scaled by the peak of their sum, so the whole stack fits.
 		/// </summary>
-		private void graphStyle4(Graphics G)
+		private void drawVerticalLines(Graphics G)
 		{
 			getMaxValues();
-			float num = (float)(pictureBox1.Height - 19) / 1f;
-			float num4 = num / (float)maxBandwidthValue;
+			float baseLine = pictureBox1.Height - 19;
+			float scale = baseLine / (float)maxBandwidthValue;
 			for (int i = 0; i < 1999; i++)
 			{
 				if (i > pictureBox1.Width && i > pictureBox1.Height)
@@ -837,8 +837,8 @@ namespace SolvaFen
 				{
 					pen1.Width = 1.5f;
 					pen2.Width = 1.5f;
-					G.DrawLine(pen2, pictureBox1.Width - i, num, pictureBox1.Width - i, num - (float)uploadSpeedArr[i] * num4);
-					G.DrawLine(pen1, pictureBox1.Width - i, num - (float)uploadSpeedArr[i] * num4, pictureBox1.Width - i, num - (float)downloadSpeedArr[i] * num4 - (float)uploadSpeedArr[i] * num4);
+					G.DrawLine(pen2, pictureBox1.Width - i, baseLine, pictureBox1.Width - i, baseLine - uploadSpeedArr[i] * scale);
+					G.DrawLine(pen1, pictureBox1.Width - i, baseLine - uploadSpeedArr[i] * scale, pictureBox1.Width - i, baseLine - downloadSpeedArr[i] * scale - uploadSpeedArr[i] * scale);
 				}
 				catch (Exception)
 				{
@@ -846,31 +846,31 @@ namespace SolvaFen
 			}
 		}
 
-		private void graphStyle1ForSystemTray(Graphics G)
+		private void drawLineGraphDoubleForSystemTray(Graphics G)
 		{
 			getMaxValues();
-			float num = pbSystemTray.Height / 2;
-			float num2 = num / (float)maxDownloadValue;
-			float num3 = num / (float)maxUploadValue;
+			float midLine = pbSystemTray.Height / 2;
+			float downloadScale = midLine / maxDownloadValue;
+			float uploadScale = midLine / maxUploadValue;
 			for (int i = 0; i < 16; i++)
 			{
 				try
 				{
-					G.DrawLine(penMid, 0f, num, pbSystemTray.Width, num);
+					G.DrawLine(penMid, 0f, midLine, pbSystemTray.Width, midLine);
 				}
 				catch
 				{
 				}
 				try
 				{
-					G.DrawLine(pen1, pbSystemTray.Width - i, num - 1f + (float)(-downloadSpeedArr[i]) * num2, pbSystemTray.Width - (i + 1), num - 1f + (float)(-downloadSpeedArr[i + 1]) * num2);
+					G.DrawLine(pen1, pbSystemTray.Width - i, midLine - 1f - downloadSpeedArr[i] * downloadScale, pbSystemTray.Width - (i + 1), midLine - 1f - downloadSpeedArr[i + 1] * downloadScale);
 				}
 				catch
 				{
 				}
 				try
 				{
-					G.DrawLine(pen2, pbSystemTray.Width - i, num * 2f + (float)(-uploadSpeedArr[i]) * num3, pbSystemTray.Width - (i + 1), num * 2f + (float)(-uploadSpeedArr[i + 1]) * num3);
+					G.DrawLine(pen2, pbSystemTray.Width - i, midLine * 2f - uploadSpeedArr[i] * uploadScale, pbSystemTray.Width - (i + 1), midLine * 2f - uploadSpeedArr[i + 1] * uploadScale);
 				}
 				catch
 				{
@@ -878,18 +878,18 @@ namespace SolvaFen
 			}
 		}
 
-		private void graphStyle2ForSystemTray(Graphics G)
+		private void drawLineGraphSingleForSystemTray(Graphics G)
 		{
 			getMaxValues();
-			float num = (float)pbSystemTray.Height / 1f;
-			float num2 = num / (float)maxDownloadValue;
-			float num3 = num / (float)maxUploadValue;
+			float baseLine = pbSystemTray.Height;
+			float downloadScale = baseLine / maxDownloadValue;
+			float uploadScale = baseLine / maxUploadValue;
 			for (int i = 0; i < 16; i++)
 			{
 				try
 				{
-					G.DrawLine(pen2, pbSystemTray.Width - i, num + (float)(-uploadSpeedArr[i]) * num3, pbSystemTray.Width - (i + 1), num + (float)(-uploadSpeedArr[i + 1]) * num3);
-					G.DrawLine(pen1, pbSystemTray.Width - i, num + (float)(-downloadSpeedArr[i]) * num2, pbSystemTray.Width - (i + 1), num + (float)(-downloadSpeedArr[i + 1]) * num2);
+					G.DrawLine(pen2, pbSystemTray.Width - i, baseLine - uploadSpeedArr[i] * uploadScale, pbSystemTray.Width - (i + 1), baseLine - uploadSpeedArr[i + 1] * uploadScale);
+					G.DrawLine(pen1, pbSystemTray.Width - i, baseLine - downloadSpeedArr[i] * downloadScale, pbSystemTray.Width - (i + 1), baseLine - downloadSpeedArr[i + 1] * downloadScale);
 				}
 				catch (Exception)
 				{
@@ -897,24 +897,24 @@ namespace SolvaFen
 			}
 		}
 
-		private void graphStyle3ForSystemTray(Graphics G)
+		private void drawFlipGraphForSystemTray(Graphics G)
 		{
 			getMaxValues();
-			float num = pbSystemTray.Height / 2;
-			float num2 = num / (float)maxDownloadValue;
-			float num3 = num / (float)maxUploadValue;
+			float midLine = pbSystemTray.Height / 2;
+			float downloadScale = midLine / maxDownloadValue;
+			float uploadScale = midLine / maxUploadValue;
 			for (int i = 0; i < 16; i++)
 			{
 				try
 				{
-					G.DrawLine(pen1, pbSystemTray.Width - i, num + (float)(-downloadSpeedArr[i]) * num2, pbSystemTray.Width - (i + 1), num + (float)(-downloadSpeedArr[i + 1]) * num2);
+					G.DrawLine(pen1, pbSystemTray.Width - i, midLine - downloadSpeedArr[i] * downloadScale, pbSystemTray.Width - (i + 1), midLine - downloadSpeedArr[i + 1] * downloadScale);
 				}
 				catch
 				{
 				}
 				try
 				{
-					G.DrawLine(pen2, pbSystemTray.Width - i, num + 1f + (float)uploadSpeedArr[i] * num3, pbSystemTray.Width - (i + 1), num + 1f + (float)uploadSpeedArr[i + 1] * num3);
+					G.DrawLine(pen2, pbSystemTray.Width - i, midLine + 1f + uploadSpeedArr[i] * uploadScale, pbSystemTray.Width - (i + 1), midLine + 1f + uploadSpeedArr[i + 1] * uploadScale);
 				}
 				catch
 				{
@@ -922,20 +922,20 @@ namespace SolvaFen
 			}
 		}
 
-		private void graphStyle4ForSystemTray(Graphics G)
+		private void drawVerticalLinesForSystemTray(Graphics G)
 		{
 			getMaxValues();
 			// Height - 1 keeps the baseline on the last pixel row of the 16-pixel icon.
-			float num = (float)(pbSystemTray.Height - 1) / 1f;
-			float num4 = num / (float)maxBandwidthValue;
+			float baseLine = pbSystemTray.Height - 1;
+			float scale = baseLine / (float)maxBandwidthValue;
 			for (int i = 0; i < 16; i++)
 			{
 				try
 				{
 					pen1.Width = 1.5f;
 					pen2.Width = 1.5f;
-					G.DrawLine(pen2, pbSystemTray.Width - i, num, pbSystemTray.Width - i, num - (float)uploadSpeedArr[i] * num4);
-					G.DrawLine(pen1, pbSystemTray.Width - i, num - (float)uploadSpeedArr[i] * num4, pbSystemTray.Width - i, num - (float)downloadSpeedArr[i] * num4 - (float)uploadSpeedArr[i] * num4);
+					G.DrawLine(pen2, pbSystemTray.Width - i, baseLine, pbSystemTray.Width - i, baseLine - uploadSpeedArr[i] * scale);
+					G.DrawLine(pen1, pbSystemTray.Width - i, baseLine - uploadSpeedArr[i] * scale, pbSystemTray.Width - i, baseLine - downloadSpeedArr[i] * scale - uploadSpeedArr[i] * scale);
 				}
 				catch (Exception)
 				{
@@ -953,31 +953,31 @@ namespace SolvaFen
 		{
 			try
 			{
-				int num = 1;
-				int num2 = 1;
-				double num3 = 1.0;
+				int maxDownload = 1;
+				int maxUpload = 1;
+				double maxBandwidth = 1.0;
 				for (int i = 0; i < 2000; i++)
 				{
 					if (i > pictureBox1.Width)
 					{
 						break;
 					}
-					if (downloadSpeedArr[i] > num)
+					if (downloadSpeedArr[i] > maxDownload)
 					{
-						num = downloadSpeedArr[i];
+						maxDownload = downloadSpeedArr[i];
 					}
-					if (uploadSpeedArr[i] > num2)
+					if (uploadSpeedArr[i] > maxUpload)
 					{
-						num2 = uploadSpeedArr[i];
+						maxUpload = uploadSpeedArr[i];
 					}
-					if ((double)downloadSpeedArr[i] + (double)uploadSpeedArr[i] > num3)
+					if ((double)downloadSpeedArr[i] + uploadSpeedArr[i] > maxBandwidth)
 					{
-						num3 = (double)downloadSpeedArr[i] + (double)uploadSpeedArr[i];
+						maxBandwidth = (double)downloadSpeedArr[i] + uploadSpeedArr[i];
 					}
 				}
-				maxBandwidthValue = num3;
-				maxDownloadValue = num;
-				maxUploadValue = num2;
+				maxBandwidthValue = maxBandwidth;
+				maxDownloadValue = maxDownload;
+				maxUploadValue = maxUpload;
 				maxDownloadValueSign = convertInSign2(maxDownloadValue, reg_unit)[1].ToString();
 				maxUploadValueSign = convertInSign2(maxUploadValue, reg_unit)[1].ToString();
 			}
@@ -993,27 +993,27 @@ namespace SolvaFen
 		{
 			try
 			{
-				int num = 0;
-				int num2 = 0;
-				double num3 = 0.0;
+				int maxDownload = 0;
+				int maxUpload = 0;
+				double maxBandwidth = 0.0;
 				for (int i = 0; i < 16; i++)
 				{
-					if (downloadSpeedArr[i] > num)
+					if (downloadSpeedArr[i] > maxDownload)
 					{
-						num = downloadSpeedArr[i];
+						maxDownload = downloadSpeedArr[i];
 					}
-					if (uploadSpeedArr[i] > num2)
+					if (uploadSpeedArr[i] > maxUpload)
 					{
-						num2 = uploadSpeedArr[i];
+						maxUpload = uploadSpeedArr[i];
 					}
-					if ((double)downloadSpeedArr[i] + (double)uploadSpeedArr[i] > num3)
+					if ((double)downloadSpeedArr[i] + uploadSpeedArr[i] > maxBandwidth)
 					{
-						num3 = (double)downloadSpeedArr[i] + (double)uploadSpeedArr[i];
+						maxBandwidth = (double)downloadSpeedArr[i] + uploadSpeedArr[i];
 					}
 				}
-				maxBandwidthValueSTray = num3;
-				maxDownloadValueSTray = num;
-				maxUploadValueSTray = num2;
+				maxBandwidthValueSTray = maxBandwidth;
+				maxDownloadValueSTray = maxDownload;
+				maxUploadValueSTray = maxUpload;
 			}
 			catch
 			{
