@@ -414,12 +414,12 @@ namespace SolvaFen
 				if (Convert.ToInt32(values[1]) > maxDownloadValue)
 				{
 					maxDownloadValue = Convert.ToInt32(values[1]);
-					maxDownloadValueSign = convertInSign2(maxDownloadValue, reg_unit)[1].ToString();
+					maxDownloadValueSign = convertSpeedInSign(maxDownloadValue, reg_unit)[1].ToString();
 				}
 				if (Convert.ToInt32(values[0]) > maxUploadValue)
 				{
 					maxUploadValue = Convert.ToInt32(values[0]);
-					maxUploadValueSign = convertInSign2(maxUploadValue, reg_unit)[1].ToString();
+					maxUploadValueSign = convertSpeedInSign(maxUploadValue, reg_unit)[1].ToString();
 				}
 			}
 			catch (Exception)
@@ -492,7 +492,7 @@ namespace SolvaFen
 			catch (Exception)
 			{
 			}
-			th2 = new Thread(postData2);
+			th2 = new Thread(checkVersion);
 			th2.Start();
 		}
 
@@ -557,15 +557,15 @@ namespace SolvaFen
 			double downloaded = (double)convertInSign(totalBytesReceived, "Auto")[0];
 			double uploaded = (double)convertInSign(totalBytesSent, "Auto")[0];
 			double total = (double)convertInSign(totalBytesReceived + totalBytesSent, "Auto")[0];
-			double maxDownload = (double)convertInSign2(maxDownloadValue, reg_unit)[0];
-			double maxUpload = (double)convertInSign2(maxUploadValue, reg_unit)[0];
-			double downloadSpeed = (double)convertInSign2(currentDownloadSpeed, reg_unit)[0];
-			double uploadSpeed = (double)convertInSign2(currentUploadSpeed, reg_unit)[0];
+			double maxDownload = (double)convertSpeedInSign(maxDownloadValue, reg_unit)[0];
+			double maxUpload = (double)convertSpeedInSign(maxUploadValue, reg_unit)[0];
+			double downloadSpeed = (double)convertSpeedInSign(currentDownloadSpeed, reg_unit)[0];
+			double uploadSpeed = (double)convertSpeedInSign(currentUploadSpeed, reg_unit)[0];
 			string downloadedSign = convertInSign(totalBytesReceived, "Auto")[1].ToString();
 			string uploadedSign = convertInSign(totalBytesSent, "Auto")[1].ToString();
 			string totalSign = convertInSign(totalBytesReceived + totalBytesSent, "Auto")[1].ToString();
-			lblDownload.Text = string.Concat("DL: ", $"{downloadSpeed:f1}", " ", convertInSign2(currentDownloadSpeed, reg_unit)[1]);
-			lblUpload.Text = string.Concat("UL: ", $"{uploadSpeed:f1}", " ", convertInSign2(currentUploadSpeed, reg_unit)[1]);
+			lblDownload.Text = string.Concat("DL: ", $"{downloadSpeed:f1}", " ", convertSpeedInSign(currentDownloadSpeed, reg_unit)[1]);
+			lblUpload.Text = string.Concat("UL: ", $"{uploadSpeed:f1}", " ", convertSpeedInSign(currentUploadSpeed, reg_unit)[1]);
 			string text = "Max DL Speed............ " + $"{maxDownload:f2}" + " " + maxDownloadValueSign + "\r\nMax UP Speed............ " + $"{maxUpload:f2}" + " " + maxUploadValueSign + "\r\n\r\nDownloaded Bytes.... " + string.Format("{0:N2}", downloaded) + " " + downloadedSign + "\r\nUploaded Bytes.......... " + string.Format("{0:N2}", uploaded) + " " + uploadedSign + "\r\nTotal Bandwidth......... " + string.Format("{0:N2}", total) + " " + totalSign;
 			toolTip1.SetToolTip(pictureBox1, text);
 			// While set, the balloon is shown again on each redraw, which happens each second,
@@ -676,7 +676,7 @@ namespace SolvaFen
 		/// case-insensitively. In auto mode, 131072 B/s gives 1024 Kbps, which is not below 1024,
 		/// so it becomes 1.0 Mbps. An unknown unit leaves both result slots null.
 		/// </summary>
-		private object[] convertInSign2(double value, string unit)
+		private object[] convertSpeedInSign(double value, string unit)
 		{
 			object[] array = new object[2];
 			try
@@ -978,8 +978,8 @@ namespace SolvaFen
 				maxBandwidthValue = maxBandwidth;
 				maxDownloadValue = maxDownload;
 				maxUploadValue = maxUpload;
-				maxDownloadValueSign = convertInSign2(maxDownloadValue, reg_unit)[1].ToString();
-				maxUploadValueSign = convertInSign2(maxUploadValue, reg_unit)[1].ToString();
+				maxDownloadValueSign = convertSpeedInSign(maxDownloadValue, reg_unit)[1].ToString();
+				maxUploadValueSign = convertSpeedInSign(maxUploadValue, reg_unit)[1].ToString();
 			}
 			catch
 			{
@@ -1222,14 +1222,14 @@ namespace SolvaFen
 		/// The reply is expected as "1,version,flag". Flag "cl" closes the widget and opens the
 		/// download page, and "nv" only announces a new version.
 		/// </summary>
-		private void postData2()
+		private void checkVersion()
 		{
 			try
 			{
-				string[] array = Regex.Split(simpleGetRequest("http://netmeter.example/clientlib/ver.php?v=" + currentClientVersionStr), ",");
-				if (array[0] == "1")
+				string[] reply = Regex.Split(simpleGetRequest("http://netmeter.example/clientlib/ver.php?v=" + currentClientVersionStr), ",");
+				if (reply[0] == "1")
 				{
-					newClientVersionStr = array[1];
+					newClientVersionStr = reply[1];
 					Version version = new Version(newClientVersionStr);
 					// Version comparison is numeric per component, so "1.10" counts as newer than
 					// "1.9".
@@ -1240,7 +1240,7 @@ namespace SolvaFen
 							checkForUpdatesToolStripMenuItem.Visible = true;
 						});
 					}
-					if (array[2] == "cl")
+					if (reply[2] == "cl")
 					{
 						Invoke((MethodInvoker)delegate
 						{
@@ -1250,7 +1250,7 @@ namespace SolvaFen
 						MessageBox.Show("This is strongly recommended to upgrade your SolvaFen Client software.", "Update Required", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						Process.Start("http://www.netmeter.example");
 					}
-					if (array[2] == "nv")
+					if (reply[2] == "nv")
 					{
 						MessageBox.Show("New version is available.", "New Version Available", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					}

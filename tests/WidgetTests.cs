@@ -166,7 +166,7 @@ namespace SolvaFen.Tests
                 {
                     form.currentClientVersionStr = "1.2.0.0";
                     ToolStripMenuItem item = Get<ToolStripMenuItem>(form, "checkForUpdatesToolStripMenuItem");
-                    System.Threading.Thread check = new System.Threading.Thread(() => Call(form, "postData2")) { IsBackground = true };
+                    System.Threading.Thread check = new System.Threading.Thread(() => Call(form, "checkVersion")) { IsBackground = true };
                     check.Start();
                     DateTime end = DateTime.Now.AddSeconds(20);
                     while (!item.Available && DateTime.Now < end)
@@ -192,7 +192,7 @@ namespace SolvaFen.Tests
                 try
                 {
                     form.currentClientVersionStr = "1.2.0.0";
-                    new System.Threading.Thread(() => Call(form, "postData2")) { IsBackground = true }.Start();
+                    new System.Threading.Thread(() => Call(form, "checkVersion")) { IsBackground = true }.Start();
                     DateTime end = DateTime.Now.AddSeconds(20);
                     while (!form.IsDisposed && DateTime.Now < end)
                     {
