@@ -231,7 +231,7 @@ namespace SolvaFen
 			try
 			{
 				lastPosition = Regex.Split(readEntry("pos"), ",");
-				base.Opacity = Convert.ToInt32(readEntry("opacity")) / 100.0;
+				Opacity = Convert.ToInt32(readEntry("opacity")) / 100.0;
 			}
 			catch
 			{
@@ -357,12 +357,12 @@ namespace SolvaFen
 		{
 			try
 			{
-				pictureBox1.Width = base.ClientSize.Width;
-				pictureBox1.Height = base.ClientSize.Height;
+				pictureBox1.Width = ClientSize.Width;
+				pictureBox1.Height = ClientSize.Height;
 				pictureBox1.Left = 0;
 				pictureBox1.Top = 0;
 				panel1.Width = pictureBox1.Width / 2;
-				panel1.Top = base.ClientSize.Height - panel1.Height;
+				panel1.Top = ClientSize.Height - panel1.Height;
 				panel2.Top = panel1.Top;
 				panel2.Left = panel1.Width;
 				panel2.Width = panel1.Width;
@@ -486,8 +486,8 @@ namespace SolvaFen
 				notifyIcon1.Icon = Icon.FromHandle(Properties.Resources.icon.GetHicon());
 				Left = Convert.ToInt32(lastPosition[0]);
 				Top = Convert.ToInt32(lastPosition[1]);
-				base.Width = Convert.ToInt32(lastPosition[2]);
-				base.Height = Convert.ToInt32(lastPosition[3]);
+				Width = Convert.ToInt32(lastPosition[2]);
+				Height = Convert.ToInt32(lastPosition[3]);
 			}
 			catch (Exception)
 			{
@@ -1112,7 +1112,7 @@ namespace SolvaFen
 
 		private void showHideToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			if (!base.Visible)
+			if (!Visible)
 			{
 				Show();
 			}
@@ -1289,7 +1289,7 @@ namespace SolvaFen
 			if (e.Button == MouseButtons.Left)
 			{
 				ReleaseCapture();
-				SendMessage(base.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
+				SendMessage(Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
 			}
 			// A double click goes through Close, which FormClosing turns into a hide.
 			if (e.Button == MouseButtons.Left && e.Clicks == 2)
@@ -1328,7 +1328,7 @@ namespace SolvaFen
 
 		private void notifyIcon1_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
-			if (!base.Visible)
+			if (!Visible)
 			{
 				Show();
 			}
